@@ -1,0 +1,4 @@
+public enum MainButtonType {
+	Start,
+	Help
+}
