@@ -404,12 +404,9 @@ namespace UnityEngine {
 		/// </summary>
 		public static void Boot() {
 			Drop(s_objects.ToList());
-			s_keys.Clear();
 			s_nextKeys.Clear();
 			s_time = s_frame = 0;
 			quit = false;
-			s_load = null;
-			GL.lastQuad = null;
 			Load(0);
 		}
 
