@@ -108,10 +108,9 @@ public static class Tour {
 
 	private static void Opening() {
 		GameObject camera = Make("Main Camera");
-		camera.AddComponent<Camera>();
-		VRSelectionRadial radial = camera.AddComponent<VRSelectionRadial>();
 		ScreenFadeManager fade = Fade(camera);
-		Add<CameraFadeInOut>(camera, "m_fadeManager", fade);
+		View(camera, fade);
+		VRSelectionRadial radial = camera.AddComponent<VRSelectionRadial>();
 		AudioSource sound = Make("Btn_SD").AddComponent<AudioSource>();
 		GameObject particle = Make("MoveParticle");
 		particle.AddComponent<ParticleSystem>();

@@ -234,8 +234,9 @@ namespace UnityEngine {
 
 		public T GetComponentInParent<T>() where T : class {
 			for (Transform t = transform; t != null; t = t.parent) {
-				if (t.GetComponent<T>() != null)
-					return t.GetComponent<T>();
+				T found = t.GetComponent<T>();
+				if (found != null)
+					return found;
 			}
 			return null;
 		}
