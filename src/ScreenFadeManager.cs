@@ -45,7 +45,7 @@ public class ScreenFadeManager : MonoBehaviour {
 		if (m_isFading)
 			return;
 
-		m_FadeMaterial.color = Color.white;
+		m_FadeMaterial.color = new Color(1f, 1f, 1f, 0f);
 		StartCoroutine(WaitForFadeOut(changeSceneName));
 	}
 
