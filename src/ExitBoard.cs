@@ -39,8 +39,7 @@ public class ExitBoard : MonoBehaviour {
 	}
 	
 	public void ToggleExitBoard(bool visible) {
-		Image panel = m_panelImage;
 		// Sets every image and the Visible flag in a single chained assignment.
-		m_visible = m_noButton.enabled = m_yesButton.enabled = m_boardImage.enabled = panel.enabled = visible;
+		m_visible = m_noButton.enabled = m_yesButton.enabled = m_boardImage.enabled = m_panelImage.enabled = visible;
 	}
 }
