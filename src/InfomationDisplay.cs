@@ -7,11 +7,10 @@ public class InfomationDisplay : MonoBehaviour {
 	private void Awake() {
 		m_displayImage = GetComponent<SpriteRenderer>();
 		Sprite[] sprites = Resources.LoadAll<Sprite>("Inform_Display01");
-		int spritesLen = sprites.Length;
 
 		// The sheet holds English sprites in its first half and Korean in its second; with 26
 		// sprites, 13 per language.
-		m_displaySprites = new Sprite[(int)(spritesLen/2.0f)];
+		m_displaySprites = new Sprite[sprites.Length / 2];
 		for (int i = 0; i < m_displaySprites.Length; ++i) {
 			if (GlobalVariance.gvPlatformLanguage == SystemLanguage.Korean) {
 				m_displaySprites[i] = sprites[i + m_displaySprites.Length];
