@@ -42,7 +42,7 @@ public class MainManager : MonoBehaviour {
 	}
 
 	public void ChangeLanguage() {
-		bool isKorean = GlobalVariance.gvPlatformLanguage == SystemLanguage.Korean ? true : false;
+		bool isKorean = GlobalVariance.gvPlatformLanguage == SystemLanguage.Korean;
 		if (OnChangeLanguage != null)
 			OnChangeLanguage(isKorean);
 	}
