@@ -89,7 +89,7 @@ public class SpaceManController : MonoBehaviour {
 	private IEnumerator WaitForTeleport() {
 		yield return new WaitForSeconds(4f);
 		// Cycles through 13 scenes: from index 12 the next is 0.
-		GlobalVariance.gvActivePlanet = (GlobalVariance.gvActivePlanet + 1) % 13;
+		GlobalVariance.gvActivePlanet = (GlobalVariance.gvActivePlanet + 1) % GlobalVariance.gvSceneNames.Length;
 		m_fadeManager.FadeOut(GlobalVariance.gvSceneNames[GlobalVariance.gvActivePlanet]);
 	}
 
