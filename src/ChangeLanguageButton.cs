@@ -19,14 +19,14 @@ public class ChangeLanguageButton : UIButton, IPointerUpHandler, IPointerClickHa
 		m_mainManager.ChangeLanguage();
 	}
 
-	public new void OnPointerClick(PointerEventData eventData) {
+	public void OnPointerClick(PointerEventData eventData) {
 		WorkButton();
 	}
 
 	/// <summary>
 	/// Resets to the first sprite for the current language.
 	/// </summary>
-	public new void OnPointerUp(PointerEventData eventData) {
+	public void OnPointerUp(PointerEventData eventData) {
 		m_nowButtonState = ButtonState.Normal;
 		m_buttonImage.overrideSprite = 
 			GlobalVariance.gvPlatformLanguage == SystemLanguage.Korean ? m_koreanSprites[0] : m_englishSprites[0];

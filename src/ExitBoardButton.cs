@@ -19,18 +19,18 @@ public class ExitBoardButton : UIButton, IPointerDownHandler, IPointerClickHandl
 		}
 	}	
 	
-	public new void OnPointerDown(PointerEventData eventData) {
+	public void OnPointerDown(PointerEventData eventData) {
 		m_nowButtonState = ButtonState.Pressed;
 		// The ButtonState value is used as the index into the sprite arrays.
 		m_buttonImage.overrideSprite = 
 			GlobalVariance.gvPlatformLanguage == SystemLanguage.Korean ? m_koreanSprites[(int)m_nowButtonState] : m_englishSprites[(int)m_nowButtonState];
 	}
 
-	public new void OnPointerClick(PointerEventData eventData) {
+	public void OnPointerClick(PointerEventData eventData) {
 		WorkButton();
 	}
 
-	public new void OnPointerUp(PointerEventData eventData) {
+	public void OnPointerUp(PointerEventData eventData) {
 		m_nowButtonState = ButtonState.Normal;
 		m_buttonImage.overrideSprite =
 			                  GlobalVariance.gvPlatformLanguage == SystemLanguage.Korean ? m_koreanSprites[(int)m_nowButtonState] : m_englishSprites[(int)m_nowButtonState];

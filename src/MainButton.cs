@@ -36,20 +36,20 @@ public class MainButton : UIButton, IPointerDownHandler, IPointerClickHandler, I
 		}
 	}
 
-	public new void OnPointerDown(PointerEventData eventData) {
+	public void OnPointerDown(PointerEventData eventData) {
 		m_nowButtonState = ButtonState.Pressed;
 		m_buttonImage.overrideSprite = 
 			GlobalVariance.gvPlatformLanguage == SystemLanguage.Korean ? m_koreanSprites[(int)m_nowButtonState] : m_englishSprites[(int)m_nowButtonState];
 	}
 
-	public new void OnPointerClick(PointerEventData eventData) {
+	public void OnPointerClick(PointerEventData eventData) {
 		WorkButton();
 	}
 
 	/// <summary>
 	/// Uses the current language, since it may have changed while the button was held down.
 	/// </summary>
-	public new void OnPointerUp(PointerEventData eventData) {
+	public void OnPointerUp(PointerEventData eventData) {
 		m_nowButtonState = ButtonState.Normal;
 		m_buttonImage.overrideSprite =
 		                   GlobalVariance.gvPlatformLanguage == SystemLanguage.Korean ? m_koreanSprites[(int)m_nowButtonState] : m_englishSprites[(int)m_nowButtonState];
